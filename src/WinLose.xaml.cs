@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
-using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using System.Windows.Navigation; //need to include.  allows us to navigate user using NavigationContext when page navigation occurs
 using System.IO;

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.IO;
+using System.IO.IsolatedStorage;
+using System.Linq;
+using Emulator;
+using Xunit;
+
+// The tests share the app, its dispatcher and the store, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace hybridTest.Tests
+{
+    /// <summary>
+    /// Starts the app as the device does, and reads and taps its screen as a player does.
+    /// </summary>
+    static class Phone
+    {
+        public static Device Start()
+        {
+            var device = new Device(TextWriter.Null);
+            device.Launch();
+            return device;
+        }
+
+        /// <summary>
+        /// The lines the device shows for the page, without their numbers.
+        /// </summary>
+        public static List<string> Screen(Device device)
+        {
+            return device.Listed().Select(Device.Describe).ToList();
+        }
+
+        /// <summary>
+        /// The number the device gives the first element whose line contains text.
+        /// </summary>
+        public static int Number(Device device, string text)
+        {
+            int index = Screen(device).FindIndex(line => line.Contains(text));
+            Assert.True(index >= 0, text + " is not on the screen");
+            return index + 1;
+        }
+
+        public static string Line(Device device, string text)
+        {
+            return Screen(device)[Number(device, text) - 1];
+        }
+
+        /// <summary>
+        /// Taps the square whose colour the top bar shows.
+        /// </summary>
+        public static void TapTarget(Device device)
+        {
+            string colour = Line(device, "topRec").Split(' ').Last();
+            device.Do("tap " + Number(device, "Rectangle " + colour + " (tap)"));
+        }
+
+        public static void DeleteScores()
+        {
+            IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
+            if (store.FileExists("fastTap_highScores.txt"))
+                store.DeleteFile("fastTap_highScores.txt");
+        }
+    }
+}
