@@ -194,9 +194,9 @@ namespace hybridTest
             StreamReader reader = new StreamReader(new IsolatedStorageFileStream(sFile, System.IO.FileMode.Open, myFile));  
             String sLine = reader.ReadToEnd();
             reader.Close();
-            // Relies on WriteLine ending lines with "\r\n". Blank entries are dropped, so pairing
-            // stays aligned only if no name or time is empty.
-            string[] lines = sLine.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            // Splits on Environment.NewLine, which WriteLine ends lines with. Blank entries are
+            // dropped, so pairing stays aligned only if no name or time is empty.
+            string[] lines = sLine.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
             int cntr = 0;
             string existingName = "";
@@ -249,7 +249,7 @@ namespace hybridTest
                 StreamReader reader = new StreamReader(new IsolatedStorageFileStream(sFile, System.IO.FileMode.Open, myFile));
                 String sLine = reader.ReadToEnd();
                 reader.Close();
-                string[] lines = sLine.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = sLine.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
                 //Open the store file into write mode  
                 StreamWriter writer = new StreamWriter(new IsolatedStorageFileStream(sFile, System.IO.FileMode.Truncate, myFile));
@@ -449,7 +449,7 @@ namespace hybridTest
             StreamReader reader = new StreamReader(new IsolatedStorageFileStream(sFile, System.IO.FileMode.Open, myFile));
             String sLine = reader.ReadToEnd();
             reader.Close();
-            string[] lines = sLine.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = sLine.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
             List<string> newData = new List<string>();
 
