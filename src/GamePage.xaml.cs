@@ -191,9 +191,10 @@ namespace hybridTest
                
                 if (currentLevel >= 3)
                 {
-                    // No return follows this navigation, so the transPage navigation below is
-                    // still issued at level 3 or above.
+                    // The game is won at level 3 or above; returning keeps the transPage navigation
+                    // below from replacing this one.
                     NavigationService.Navigate(new Uri("/WinLose.xaml?win=true&clicks=" + total_taps.ToString() + "&time=" + total_time, UriKind.Relative));
+                    return;
                 }
                 NavigationService.Navigate(new Uri("/transPage.xaml?lvl=" + currentLevel.ToString() + "&time=" + total_time, UriKind.Relative));
             }

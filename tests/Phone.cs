@@ -54,6 +54,15 @@ namespace hybridTest.Tests
             device.Do("tap " + Number(device, "Rectangle " + colour + " (tap)"));
         }
 
+        /// <summary>
+        /// Taps the top bar's colour until the level's page gives way to the next.
+        /// </summary>
+        public static void FinishLevel(Device device)
+        {
+            while (device.App.RootFrame.Content is GamePage)
+                TapTarget(device);
+        }
+
         public static void DeleteScores()
         {
             IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
