@@ -251,8 +251,6 @@ namespace hybridTest
                 reader.Close();
                 string[] lines = sLine.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
-                //Open the store file into write mode  
-                StreamWriter writer = new StreamWriter(new IsolatedStorageFileStream(sFile, System.IO.FileMode.Truncate, myFile));
                 List<string> newData = new List<string>();
 
                 newData = reevaluateScores(lines, playerScore, playerName.Text);
@@ -261,6 +259,8 @@ namespace hybridTest
                 // board.
                 if (newData[0] != "-1") //update data
                 {
+                    //Open the store file into write mode  
+                    StreamWriter writer = new StreamWriter(new IsolatedStorageFileStream(sFile, System.IO.FileMode.Truncate, myFile));
                     for (int i = 0; i < newData.Count; i++)
                     {
                         writer.WriteLine(newData[i]);
@@ -270,10 +270,6 @@ namespace hybridTest
 
                     LoadData();  //To view current contents of the file  
                 }
-                else  //no edits made
-                {
-                    writer.Close();
-                } 
             }
         }
 

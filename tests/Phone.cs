@@ -15,9 +15,9 @@ namespace hybridTest.Tests
     /// </summary>
     static class Phone
     {
-        public static Device Start()
+        public static Device Start(TextWriter screen = null)
         {
-            var device = new Device(TextWriter.Null);
+            var device = new Device(screen ?? TextWriter.Null);
             device.Launch();
             return device;
         }

@@ -100,13 +100,27 @@ namespace System.Windows.Controls
         /// </summary>
         internal static Control Focused;
 
-        public bool IsEnabled { get; set; } = true;
+        bool enabled = true;
+
+        /// <summary>
+        /// A control that is disabled loses the focus.
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return enabled; }
+            set
+            {
+                enabled = value;
+                if (!enabled && Focused == this)
+                    Focused = null;
+            }
+        }
 
         public bool Focus()
         {
-            if (IsEnabled)
+            if (enabled)
                 Focused = this;
-            return IsEnabled;
+            return enabled;
         }
     }
 
