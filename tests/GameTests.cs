@@ -36,8 +36,7 @@ namespace hybridTest.Tests
 
             before = device.Listed();
             string colour = Phone.Line(device, "topRec").Split(' ').Last();
-            int wrong = Phone.Screen(device).FindIndex(line => line.StartsWith("Rectangle ") && line.EndsWith("(tap)") && !line.Contains(colour) && !line.Contains("Black")) + 1;
-            device.Do("tap " + wrong);
+            device.Do("tap " + Phone.Number(device, Phone.Squares(device).First(line => !line.Contains(colour))));
             Assert.Equal(0, Score(device));
             Assert.Equal(before.Count - 2, before.Intersect(device.Listed()).Count());
 
@@ -71,7 +70,7 @@ namespace hybridTest.Tests
             var level = Assert.IsType<GamePage>(device.App.RootFrame.Content);
             Assert.Equal(time, level.NavigationContext.QueryString["runningTotalTime"]);
             Phone.TapTarget(device);
-            var squares = Phone.Screen(device).Where(line => line.StartsWith("Rectangle ") && line.EndsWith("(tap)") && !line.Contains("Black")).ToList();
+            var squares = Phone.Squares(device);
             Assert.Equal(3, squares.Count);
             Assert.Contains(squares, line => line.Contains("Yellow"));
         }

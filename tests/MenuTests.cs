@@ -49,12 +49,7 @@ namespace hybridTest.Tests
             Assert.Equal("TextBlock pageTitle \"High Scores\"", Phone.Line(device, "pageTitle"));
             Assert.EndsWith("(disabled)", Phone.Line(device, "playerName"));
             Assert.EndsWith("(disabled)", Phone.Line(device, "saveButton"));
-            Assert.Equal("ListBox lstDisplay"
-                + "\n     Kira                     00:35:000"
-                + "\n     Milo                     00:45:000"
-                + "\n     Petra                    01:00:000"
-                + "\n     Jonas                    01:20:000"
-                + "\n     Wes                      02:00:000", Phone.Line(device, "lstDisplay"));
+            Assert.Equal(Phone.Seeded, Phone.Line(device, "lstDisplay"));
         }
     }
 }

@@ -15,6 +15,16 @@ namespace hybridTest.Tests
     /// </summary>
     static class Phone
     {
+        /// <summary>
+        /// The board as the device lists it on a fresh store.
+        /// </summary>
+        public const string Seeded = "ListBox lstDisplay"
+            + "\n     Kira                     00:35:000"
+            + "\n     Milo                     00:45:000"
+            + "\n     Petra                    01:00:000"
+            + "\n     Jonas                    01:20:000"
+            + "\n     Wes                      02:00:000";
+
         public static Device Start(TextWriter screen = null)
         {
             var device = new Device(screen ?? TextWriter.Null);
@@ -43,6 +53,14 @@ namespace hybridTest.Tests
         public static string Line(Device device, string text)
         {
             return Screen(device)[Number(device, text) - 1];
+        }
+
+        /// <summary>
+        /// The lines of the game's squares, which take a tap and are not the black background.
+        /// </summary>
+        public static List<string> Squares(Device device)
+        {
+            return Screen(device).Where(line => line.StartsWith("Rectangle ") && line.EndsWith("(tap)") && !line.Contains("Black")).ToList();
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Emulator;
 using Xunit;
 
@@ -8,13 +7,6 @@ namespace hybridTest.Tests
 {
     public class ResultTests
     {
-        const string Seeded = "ListBox lstDisplay"
-            + "\n     Kira                     00:35:000"
-            + "\n     Milo                     00:45:000"
-            + "\n     Petra                    01:00:000"
-            + "\n     Jonas                    01:20:000"
-            + "\n     Wes                      02:00:000";
-
         /// <summary>
         /// Opens the result page of a won game on a fresh board, as the level-3 finish does.
         /// </summary>
@@ -39,7 +31,7 @@ namespace hybridTest.Tests
             Assert.EndsWith("(focused)", Phone.Line(device, "playerName"));
 
             Save(device, "   ");
-            Assert.Equal(Seeded, Phone.Line(device, "lstDisplay"));
+            Assert.Equal(Phone.Seeded, Phone.Line(device, "lstDisplay"));
             Assert.DoesNotContain("(disabled)", Phone.Line(device, "saveButton"));
 
             Save(device, "Ana");
@@ -59,8 +51,8 @@ namespace hybridTest.Tests
         }
 
         [Theory]
-        [InlineData("00:45:000", "\n     Kira                     00:35:000\n     Milo                     00:45:000\n     Ana                      00:45:000\n     Petra                    01:00:000\n     Jonas                    01:20:000")]
-        [InlineData("02:00:000", "\n     Kira                     00:35:000\n     Milo                     00:45:000\n     Petra                    01:00:000\n     Jonas                    01:20:000\n     Wes                      02:00:000")]
+        [InlineData("00:45:000", "ListBox lstDisplay\n     Kira                     00:35:000\n     Milo                     00:45:000\n     Ana                      00:45:000\n     Petra                    01:00:000\n     Jonas                    01:20:000")]
+        [InlineData("02:00:000", Phone.Seeded)]
         public void ATimeEqualToAStoredOneGoesAfterItOrNowhere(string time, string board)
         {
             var device = Won(time);
@@ -69,7 +61,7 @@ namespace hybridTest.Tests
             device = Phone.Start();
             device.Do("tap " + Phone.Number(device, "High Scores"));
 
-            Assert.Equal("ListBox lstDisplay" + board, Phone.Line(device, "lstDisplay"));
+            Assert.Equal(board, Phone.Line(device, "lstDisplay"));
         }
     
 
@@ -87,7 +79,7 @@ namespace hybridTest.Tests
             device.Do("tap " + Phone.Number(device, "Play Again"), "ok");
             Assert.IsType<GamePage>(device.App.RootFrame.Content);
             Phone.TapTarget(device);
-            Assert.Equal(2, Phone.Screen(device).Count(line => line.StartsWith("Rectangle ") && line.EndsWith("(tap)") && !line.Contains("Black")));
+            Assert.Equal(2, Phone.Squares(device).Count);
 
             device = Won("00:50:000");
             Save(device, "Ana");

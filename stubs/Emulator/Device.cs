@@ -25,6 +25,7 @@ namespace Emulator
         readonly TextWriter screen;
         object shownPage;
         bool untilIdle;
+        bool closed;
 
         public Device(TextWriter screen)
         {
@@ -32,8 +33,6 @@ namespace Emulator
         }
 
         public App App { get; private set; }
-
-        public bool Closed { get; private set; }
 
         /// <summary>
         /// Starts the app as the phone does: creates App, raises Launching and opens the manifest's
@@ -66,7 +65,7 @@ namespace Emulator
         /// </summary>
         public void Run()
         {
-            while (!Closed)
+            while (!closed)
             {
                 string line;
                 if (input.TryTake(out line, untilIdle ? 0 : 16))
@@ -101,6 +100,7 @@ namespace Emulator
             string[] words = line.TrimStart().Split(new[] { ' ' }, 3);
             List<UIElement> listed = Listed();
             int number;
+            double seconds;
             UIElement element = words.Length > 1 && int.TryParse(words[1], out number) && number >= 1 && number <= listed.Count ? listed[number - 1] : null;
             if (words[0] == "tap" && element != null)
                 Dispatcher.Invoke(() => Tap(element));
@@ -111,20 +111,20 @@ namespace Emulator
             }
             else if (words[0] == "back")
                 Dispatcher.Invoke(Back);
-            else if (words[0] == "wait" && words.Length > 1)
+            else if (words[0] == "wait" && words.Length > 1 && double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
             {
-                var until = DateTime.UtcNow.AddSeconds(double.Parse(words[1], CultureInfo.InvariantCulture));
-                while (DateTime.UtcNow < until && !Closed)
+                var until = DateTime.UtcNow.AddSeconds(seconds);
+                while (DateTime.UtcNow < until && !closed)
                 {
                     Step();
                     Thread.Sleep(16);
                 }
             }
             else if (words[0] == "quit")
-                Closed = true;
+                closed = true;
             else if (words[0] != "show" && words[0] != "")
                 screen.WriteLine(Commands);
-            if (Closed)
+            if (closed)
                 return;
             Dispatcher.Pass();
             Show();
@@ -143,7 +143,7 @@ namespace Emulator
             if (App.RootFrame.GoBack())
                 return;
             PhoneApplicationService.Current.OnClosing();
-            Closed = true;
+            closed = true;
             screen.WriteLine("(the app closed)");
         }
 
@@ -178,7 +178,7 @@ namespace Emulator
             get { return Application.Current.RootVisual is ContentControl ? ((ContentControl)Application.Current.RootVisual).Content : null; }
         }
 
-        public void Show()
+        void Show()
         {
             shownPage = Page;
             if (Page == null)

@@ -11,7 +11,6 @@ namespace System.Windows
 
     public enum MessageBoxResult
     {
-        None,
         OK,
         Cancel
     }

@@ -29,12 +29,6 @@ namespace System.Windows.Navigation
 
     public class NavigationFailedEventArgs : EventArgs
     {
-        internal NavigationFailedEventArgs(Uri uri)
-        {
-            Uri = uri;
-        }
-
-        public Uri Uri { get; }
     }
 
     public class NavigationService
@@ -108,7 +102,7 @@ namespace Microsoft.Phone.Controls
             XElement view = XamlLoader.Read(assembly, parts[0].TrimStart('/'));
             if (view == null)
             {
-                NavigationFailed?.Invoke(this, new NavigationFailedEventArgs(source));
+                NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
                 return;
             }
             var query = new Dictionary<string, string>();

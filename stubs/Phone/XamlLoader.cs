@@ -1,7 +1,6 @@
 // Stands in for the phone's XAML reader behind Application.LoadComponent: reads an embedded view
 // into its component. Nothing is laid out or drawn.
 using System.Collections;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Controls;
@@ -97,11 +96,14 @@ namespace System.Windows
             return element;
         }
 
+        /// <summary>
+        /// A brush by its colour's name; any other value as its text.
+        /// </summary>
         static object Convert(string value, Type type)
         {
             if (type == typeof(Brush))
                 return new SolidColorBrush((Color)typeof(Colors).GetProperty(value).GetValue(null));
-            return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+            return value;
         }
     }
 }
