@@ -202,6 +202,7 @@ namespace hybridTest
             {
                 stopWatch.Stop();
                 dispTimer.Stop();
+                recalculate_total_time();
                 NavigationService.Navigate(new Uri("/WinLose.xaml?win=false&clicks=" + total_taps.ToString() + "&time=" + total_time, UriKind.Relative));
             }
           }
@@ -324,6 +325,14 @@ namespace hybridTest
 
             if (runningTimeExists)
                 total_time = runningTotalTime;
+
+            // Returning to a game that is neither won nor lost resumes what OnNavigatedFrom stopped.
+            if (score < 12 && stopWatch.Elapsed.Minutes < 1)
+            {
+                dispTimer.Start();
+                stopWatch.Start();
+                scoreDecayTimer.Start();
+            }
             
             base.OnNavigatedTo(e);
         }
@@ -353,11 +362,12 @@ namespace hybridTest
                 changeTheColor();
             }
           
-            // Old squares are blacked out and lose their tap handlers but stay in GameGrid; from
-            // then on they look and act like background.
+            // Old squares are blacked out and lose their tap handlers but stay in GameGrid; they no
+            // longer take taps, so a tap on one reaches the background like any other miss.
             for (int i = 0; i < rects.Count; i++)
             {
                 rects[i].Fill = new SolidColorBrush(Colors.Black);
+                rects[i].IsHitTestVisible = false;
             }
             removeAllTapEvents();
 

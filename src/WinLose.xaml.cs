@@ -134,6 +134,7 @@ namespace hybridTest
                     if (result == MessageBoxResult.OK)
                     {
                         NavigationService.Navigate(new Uri("/GamePage.xaml", UriKind.Relative));
+                        return;
                     }
                     else
                     {
@@ -143,6 +144,7 @@ namespace hybridTest
                 else
                 { 
                     NavigationService.Navigate(new Uri("/GamePage.xaml", UriKind.Relative));
+                    return;
                 }
             }
 
@@ -163,6 +165,7 @@ namespace hybridTest
                     if (result == MessageBoxResult.OK)
                     {
                         NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
+                        return;
                     }
                     else
                     {
@@ -172,6 +175,7 @@ namespace hybridTest
                 else
                 { 
                     NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
+                    return;
                 }
             }
 

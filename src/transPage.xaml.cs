@@ -55,6 +55,13 @@ namespace hybridTest
             }
         }
 
+        protected override void OnNavigatedFrom(NavigationEventArgs e)
+        {
+            // Going back removes this page, so its timer must not open the game page afterwards.
+            if (e.NavigationMode == NavigationMode.Back) timer.Stop();
+            base.OnNavigatedFrom(e);
+        }
+
         public void updateTime(object sender, EventArgs e)
         {
             // Stopped first so the tick fires once and the game page is not navigated to

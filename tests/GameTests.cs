@@ -76,6 +76,17 @@ namespace hybridTest.Tests
         }
 
         [Fact]
+        public void BackFromTheLevelPageIsNotUndoneByItsTimer()
+        {
+            var device = Phone.Start();
+            Open(device, "/transPage.xaml?lvl=1&time=00:02:000");
+
+            device.Do("back", "wait 4.5");
+
+            Assert.IsType<MainPage>(device.App.RootFrame.Content);
+        }
+
+        [Fact]
         public void TotalTimeCarriesSecondsIntoTheNextMinute()
         {
             var device = Phone.Start();
@@ -111,6 +122,7 @@ namespace hybridTest.Tests
             Assert.Equal("TextBlock pageTitle \"You Lost =(\"", Phone.Line(device, "pageTitle"));
             Assert.EndsWith("(disabled)", Phone.Line(device, "playerName"));
             Assert.EndsWith("(disabled)", Phone.Line(device, "saveButton"));
+            Assert.StartsWith("01:0", ((WinLose)device.App.RootFrame.Content).NavigationContext.QueryString["time"]);
         }
     }
 }

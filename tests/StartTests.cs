@@ -30,10 +30,10 @@ namespace hybridTest.Tests
             Assert.Same(provider, services.GetService(typeof(IServiceProvider)));
             Assert.Throws<ArgumentException>(() => services.AddService(typeof(IServiceProvider), new AppServiceProvider()));
             Assert.Throws<ArgumentException>(() => services.AddService(typeof(string), provider));
-            Assert.Throws<KeyNotFoundException>(() => services.GetService(typeof(string)));
+            Assert.Null(services.GetService(typeof(string)));
             services.RemoveService(typeof(string));
             services.RemoveService(typeof(IServiceProvider));
-            Assert.Throws<KeyNotFoundException>(() => services.GetService(typeof(IServiceProvider)));
+            Assert.Null(services.GetService(typeof(IServiceProvider)));
         }
     }
 }

@@ -37,9 +37,14 @@ namespace System.Windows
     {
         public event EventHandler<GestureEventArgs> Tap;
 
+        /// <summary>
+        /// False lets taps pass through to what lies beneath.
+        /// </summary>
+        public bool IsHitTestVisible { get; set; } = true;
+
         internal bool TakesTap
         {
-            get { return Tap != null; }
+            get { return Tap != null && IsHitTestVisible; }
         }
 
         internal void RaiseTap()
