@@ -129,8 +129,8 @@ namespace hybridTest
             
             Rectangle rectSuccess = new Rectangle();
             rects.Add(rectSuccess);
-            rectSuccess.Height = 65;
-            rectSuccess.Width = 65;
+            rectSuccess.Height = SQUARE_SIZE;
+            rectSuccess.Width = SQUARE_SIZE;
             rectSuccess.Tap += new EventHandler<GestureEventArgs>(Button_Click);
             rectSuccess.Fill = new SolidColorBrush(currColorSuccess);
             rectSuccess.Margin = new Thickness(successPos[0], successPos[1], successPos[2], successPos[3]);
@@ -139,8 +139,8 @@ namespace hybridTest
             
             Rectangle rectFail1 = new Rectangle();
             rects.Add(rectFail1);
-            rectFail1.Height = 65;
-            rectFail1.Width = 65;
+            rectFail1.Height = SQUARE_SIZE;
+            rectFail1.Width = SQUARE_SIZE;
             rectFail1.Tap += new EventHandler<GestureEventArgs>(Button_Click_Fail);
             rectFail1.Fill = new SolidColorBrush(currColorFail1);
             rectFail1.Margin = new Thickness(failPos1[0], failPos1[1], failPos1[2], failPos1[3]);
@@ -151,8 +151,8 @@ namespace hybridTest
             {
                 Rectangle rectFail2 = new Rectangle();
                 rects.Add(rectFail2);
-                rectFail2.Height = 65;
-                rectFail2.Width = 65;
+                rectFail2.Height = SQUARE_SIZE;
+                rectFail2.Width = SQUARE_SIZE;
                 rectFail2.Tap += new EventHandler<GestureEventArgs>(Button_Click_Fail);
                 rectFail2.Fill = new SolidColorBrush(currColorFail1);
                 rectFail2.Margin = new Thickness(failPos1[0], failPos1[1], failPos1[2], failPos1[3]);
@@ -162,8 +162,8 @@ namespace hybridTest
             {
                 Rectangle rectFail3 = new Rectangle();
                 rects.Add(rectFail3);
-                rectFail3.Height = 65;
-                rectFail3.Width = 65;
+                rectFail3.Height = SQUARE_SIZE;
+                rectFail3.Width = SQUARE_SIZE;
                 rectFail3.Tap += new EventHandler<GestureEventArgs>(Button_Click_Fail);
                 rectFail3.Fill = new SolidColorBrush(currColorFail1);
                 rectFail3.Margin = new Thickness(failPos1[0], failPos1[1], failPos1[2], failPos1[3]);
@@ -377,8 +377,8 @@ namespace hybridTest
             // chosen afterwards and used on the next one.
             Rectangle rectSuccess = new Rectangle();
             rects.Add(rectSuccess);
-            rectSuccess.Height = 65;
-            rectSuccess.Width = 65;
+            rectSuccess.Height = SQUARE_SIZE;
+            rectSuccess.Width = SQUARE_SIZE;
             rectSuccess.Tap += new EventHandler<GestureEventArgs>(Button_Click);
             rectSuccess.Fill = new SolidColorBrush(currColorSuccess);
             rectSuccess.Margin = new Thickness(successPos[0], successPos[1], successPos[2], successPos[3]);
@@ -386,8 +386,8 @@ namespace hybridTest
 
             Rectangle rectFail1 = new Rectangle();
             rects.Add(rectFail1);
-            rectFail1.Height = 65;
-            rectFail1.Width = 65;
+            rectFail1.Height = SQUARE_SIZE;
+            rectFail1.Width = SQUARE_SIZE;
             rectFail1.Tap += new EventHandler<GestureEventArgs>(Button_Click_Fail);
             rectFail1.Fill = new SolidColorBrush(currColorFail1);
             rectFail1.Margin = new Thickness(failPos1[0], failPos1[1], failPos1[2], failPos1[3]);
@@ -398,8 +398,8 @@ namespace hybridTest
             {
                 Rectangle rectFail2 = new Rectangle();
                 rects.Add(rectFail2);
-                rectFail2.Height = 65;
-                rectFail2.Width = 65;
+                rectFail2.Height = SQUARE_SIZE;
+                rectFail2.Width = SQUARE_SIZE;
                 rectFail2.Tap += new EventHandler<GestureEventArgs>(Button_Click_Fail);
                 rectFail2.Fill = new SolidColorBrush(currColorFail2);
                 rectFail2.Margin = new Thickness(failPos2[0], failPos2[1], failPos2[2], failPos2[3]);
@@ -409,8 +409,8 @@ namespace hybridTest
             {
                 Rectangle rectFail3 = new Rectangle();
                 rects.Add(rectFail3);
-                rectFail3.Height = 65;
-                rectFail3.Width = 65;
+                rectFail3.Height = SQUARE_SIZE;
+                rectFail3.Width = SQUARE_SIZE;
                 rectFail3.Tap += new EventHandler<GestureEventArgs>(Button_Click_Fail);
                 rectFail3.Fill = new SolidColorBrush(currColorFail3);
                 rectFail3.Margin = new Thickness(failPos3[0], failPos3[1], failPos3[2], failPos3[3]);
