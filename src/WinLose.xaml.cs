@@ -88,13 +88,13 @@ namespace hybridTest
                 writer.Close();
             }
 
-            bool x = this.NavigationContext.QueryString.TryGetValue("time", out time);
-            bool y = this.NavigationContext.QueryString.TryGetValue("win", out win);
-            bool z = this.NavigationContext.QueryString.TryGetValue("clicks", out clicks);
+            bool timeExists = this.NavigationContext.QueryString.TryGetValue("time", out time);
+            bool winExists = this.NavigationContext.QueryString.TryGetValue("win", out win);
+            bool clicksExists = this.NavigationContext.QueryString.TryGetValue("clicks", out clicks);
 
             // A game result needs all three values. Anything less is treated as a visit from the
             // menu, with saving disabled.
-            if (x && y && z)
+            if (timeExists && winExists && clicksExists)
             {
                 if (win == "true")
                 {
@@ -204,7 +204,7 @@ namespace hybridTest
 
             int cntr = 0;
             string existingName = "";
-            List<string> s = new List<string>();
+            List<string> rows = new List<string>();
 
             foreach (string item in lines)
             {
@@ -224,15 +224,15 @@ namespace hybridTest
                     {
                         spaces += " ";
                     }
-                    s.Add(existingName + spaces + item);
+                    rows.Add(existingName + spaces + item);
                 }
                 cntr++;
             }
 
             List<MyDataClass> display = new List<MyDataClass>();
-            for (int i = 0; i < s.Count; i++)
+            for (int i = 0; i < rows.Count; i++)
             {
-                display.Add(new MyDataClass() { MSG = s[i] });
+                display.Add(new MyDataClass() { MSG = rows[i] });
             }
 
             //Display fetched data from isolated storage  

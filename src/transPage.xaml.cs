@@ -33,15 +33,15 @@ namespace hybridTest
 
             base.OnNavigatedTo(e);
 
-            bool x, y;
+            bool timeExists, levelExists;
             string lvl;
 
             // Both values are needed. If either is missing, the labels and the brush keep their
             // XAML defaults.
-            x = this.NavigationContext.QueryString.TryGetValue("time", out time);
-            y =  this.NavigationContext.QueryString.TryGetValue("lvl", out lvl);
+            timeExists = this.NavigationContext.QueryString.TryGetValue("time", out time);
+            levelExists =  this.NavigationContext.QueryString.TryGetValue("lvl", out lvl);
 
-            if (x && y)
+            if (timeExists && levelExists)
             {
                 timeBox.Text = "Finished Level " + lvl + " in " + time;
                 // Convert.ToInt32 throws if "lvl" is not a whole number. For example, "1" gives
