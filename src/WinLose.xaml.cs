@@ -255,9 +255,7 @@ namespace hybridTest
                 reader.Close();
                 string[] lines = sLine.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
-                List<string> newData = new List<string>();
-
-                newData = reevaluateScores(lines, playerScore, playerName.Text);
+                List<string> newData = reevaluateScores(lines, playerScore, playerName.Text);
 
                 // reevaluateScores returns the single entry "-1" when the time does not make the
                 // board.
@@ -325,7 +323,7 @@ namespace hybridTest
                 {
                     // The new pair is appended at the end, so names.Count - 1 indexes the new name
                     // during reassembly.
-                    times.Add("" + newScore);
+                    times.Add(newScore);
                     names.Add(newName);
                     haveNewScore = true;
                     break;
@@ -451,11 +449,9 @@ namespace hybridTest
             reader.Close();
             string[] lines = sLine.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
 
-            List<string> newData = new List<string>();
-
             // Runs the full merge with a throwaway name only to learn whether the time places.
             // Nothing is written.
-            newData = reevaluateScores(lines, playerScore, "error");
+            List<string> newData = reevaluateScores(lines, playerScore, "error");
 
             if (newData[0] != "-1") return true;
             else return false;
